@@ -206,6 +206,7 @@ while (!done)
 // written.
 SavePreferences(fogOfWar, extraPath);
 SaveVideo(videoResX, videoResY, fullscreen, videoDepth);
+SaveOpenGLVideo(fastligity, extrabright);
 
 Info("\n\nPress any key to quit.");
 Console.ReadKey();
@@ -283,7 +284,7 @@ public static void SaveOpenGLVideo(bool fastnugly, bool extrabright) {
 		settings.WriteLine("; Read opengl.cfg.txt for original full file.");
 		settings.WriteLine(";---------------------------------------------------------");
 		settings.WriteLine("");
-		settings.WriteLine("Video.OpenGL.Caps.Stencil = yesVideo.OpenGL.Caps.Stencil = yes");
+		settings.WriteLine("Video.OpenGL.Caps.Stencil = yes");
 		settings.WriteLine("Video.OpenGL.Caps.NeedScreenClipping = yes");
 		settings.WriteLine("Video.OpenGL.Caps.HWPlanes = 6");
 		settings.WriteLine("Video.OpenGL.ClipOptional = auto");
