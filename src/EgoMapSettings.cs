@@ -13,7 +13,7 @@ const int SAVEERROR = (0) ;
 //main
 public static void Main() {
 //set up all vars
-String bool1 = "-1";
+String displayText = "-1";
 // Starting at NIL means an empty or unparsable first answer never matches a menu case.
 int temp = NIL;
 ConsoleKeyInfo cmd;
@@ -101,12 +101,12 @@ Console.Write("\n  (2) No\n");
 try { temp = Convert.ToInt16(Console.ReadLine()); } 
 catch { Error(INTOUTOFBOUND, 1, 2); }
 finally {
-if (temp == 1) { fullscreen = true; bool1 = "on."; }
-else if (temp == 2) { fullscreen = false; bool1 = "off."; }
+if (temp == 1) { fullscreen = true; displayText = "on."; }
+else if (temp == 2) { fullscreen = false; displayText = "off."; }
 else { Error(INTOUTOFBOUND, 1, 2); }}
 
-// The message appears only when fullscreen is on, so bool1 is "on." at that point.
-if (fullscreen) { Info("\nFull screen is "+ bool1); }
+// The message appears only when fullscreen is on, so displayText is "on." at that point.
+if (fullscreen) { Info("\nFull screen is "+ displayText); }
 	
 //screen depth
 Info("\n\nSet screen depth: ");
@@ -127,13 +127,13 @@ Console.WriteLine("\"fog of war\" style to keep it usable on lower end graphics 
 Console.WriteLine(	"\nDefault Value:  30");
 Console.WriteLine(	  "Highest Value:      64");
 	
-bool1 = Console.ReadLine();
-// bool1 is reused here to hold the raw fog text. The summary prints that text, not the parsed
+displayText = Console.ReadLine();
+// displayText is reused here to hold the raw fog text. The summary prints that text, not the parsed
 // number, so " 30" shows with its space.
-try { fogOfWar = Convert.ToInt16(bool1); } 
+try { fogOfWar = Convert.ToInt16(displayText); } 
 catch { Error(INTOUTOFBOUND, 4, 64); }
 finally { if (4 > fogOfWar || fogOfWar > 64) { Error(INTOUTOFBOUND, 4, 64); } }
-Info("\nFog of war value " + bool1);
+Info("\nFog of war value " + displayText);
 
 //extra bright?
 Info("\n\nExtra bright? (Recommended: Off): ");
@@ -181,7 +181,7 @@ Info("\nScreen Depth: ");
 Console.Write(videoDepth);
 
 Info("\nFog of War: ");
-Console.Write(bool1);
+Console.Write(displayText);
 
 Info("\nExtra Brightness: ");
 if (extrabright) { Console.Write("Yes"); }
