@@ -28,7 +28,7 @@ bool fullscreen = false;
 // "." stands for "no extra path". The summary prints "None" for it, and it is written to
 // settings.txt as path.egoboo = .
 String extraPath = ".";
-bool fastligity = false;
+bool fastnugly = false;
 bool extrabright = false;
 
 //set colors to DOS style
@@ -85,11 +85,11 @@ Console.Write("\n  (1) Yes! Better performance.");
 Console.Write("\n  (2) No! Good quality!\n");
 try { temp = Convert.ToInt16(Console.ReadLine()); } catch { Error(INTOUTOFBOUND, 1, 2); } 
 finally {
-if (temp == 2) { fastligity = false; }
-else if (temp == 1) { fastligity = true; }
+if (temp == 2) { fastnugly = false; }
+else if (temp == 1) { fastnugly = true; }
 else { Error(INTOUTOFBOUND, 1, 2); }}
 
-if (fastligity) { Info("\nYou are running EgoMap in Fast and Ugly mode."); } 
+if (fastnugly) { Info("\nYou are running EgoMap in Fast and Ugly mode."); } 
 else { Info("\nEgoMap is running with full texture filtering."); }
 	
 
@@ -170,7 +170,7 @@ Info("Resolution: ");
 Console.Write(videoResX + "x" + videoResY);
 
 Info("\nFast and Ugly?: ");
-if (fastligity) { Console.Write("Yes :("); }
+if (fastnugly) { Console.Write("Yes :("); }
 else { Console.Write("No :)"); }
 
 Info("\nFull Screen: ");
@@ -206,7 +206,7 @@ while (!done)
 // written.
 SavePreferences(fogOfWar, extraPath);
 SaveVideo(videoResX, videoResY, fullscreen, videoDepth);
-SaveOpenGLVideo(fastligity, extrabright);
+SaveOpenGLVideo(fastnugly, extrabright);
 
 Info("\n\nPress any key to quit.");
 Console.ReadKey();
