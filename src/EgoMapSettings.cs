@@ -6,9 +6,9 @@ class EgoMapSettings {
 /// Error() switches on these codes, so INTOUTOFBOUND and SAVEERROR must stay distinct. NIL is a
 /// start value that no menu accepts.
 /// </summary>
-const int NIL = (- 1) ;
-const int INTOUTOFBOUND = (1) ;
-const int SAVEERROR = (0) ;
+const int NIL = -1;
+const int INTOUTOFBOUND = 1;
+const int SAVEERROR = 0;
 
 //main
 public static void Main() {
