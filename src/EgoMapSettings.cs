@@ -256,7 +256,7 @@ Console.ReadKey();
 			Console.WriteLine("Failed!");
 			// Error() exits the process, but finally blocks run first during that call, so
 			// "Success!" can be printed after "Failed!".
-			Error(SAVEERROR, -1, -1);
+			Error(SAVEERROR, NIL, NIL);
 		} finally { Console.ForegroundColor = ConsoleColor.DarkGreen;
 		Console.WriteLine("Success!");
 		Console.ForegroundColor = ConsoleColor.White; }
@@ -307,7 +307,7 @@ public static void SaveOpenGLVideo(bool fastnugly, bool extrabright) {
 		} catch(Exception e) {
 		Console.ForegroundColor = ConsoleColor.Red;
 		Console.WriteLine("Failed!");
-		Error(SAVEERROR, -1, -1);
+		Error(SAVEERROR, NIL, NIL);
 		} finally {
 		Console.ForegroundColor = ConsoleColor.DarkGreen;
 		Console.WriteLine("Success!");
@@ -359,7 +359,7 @@ settings.Close();
 } catch(Exception e) {
 			Console.ForegroundColor = ConsoleColor.Red;
 			Console.WriteLine("Failed!");
-			Error(SAVEERROR, -1, -1);
+			Error(SAVEERROR, NIL, NIL);
 		} finally { Console.ForegroundColor = ConsoleColor.DarkGreen;
 		Console.WriteLine("Success!");
 		Console.ForegroundColor = ConsoleColor.White; }
