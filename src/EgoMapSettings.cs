@@ -251,7 +251,7 @@ Console.ReadKey();
 		settings.WriteLine("Video.SystemMouseCursor = yes");
 		
 		settings.Close();
-		} catch(Exception e) {
+		} catch(Exception) {
 			Console.ForegroundColor = ConsoleColor.Red;
 			Console.WriteLine("Failed!");
 			// Error() exits the process, but finally blocks run first during that call, so
@@ -304,7 +304,7 @@ public static void SaveOpenGLVideo(bool fastnugly, bool extrabright) {
 		settings.WriteLine("Video.OpenGL.BlendMipmap = no");
 		settings.Close();
 		
-		} catch(Exception e) {
+		} catch(Exception) {
 		Console.ForegroundColor = ConsoleColor.Red;
 		Console.WriteLine("Failed!");
 		Error(SAVEERROR, NIL, NIL);
@@ -356,7 +356,7 @@ settings.WriteLine("; string:");
 settings.WriteLine("misc.string = icon.png");
 
 settings.Close();
-} catch(Exception e) {
+} catch(Exception) {
 			Console.ForegroundColor = ConsoleColor.Red;
 			Console.WriteLine("Failed!");
 			Error(SAVEERROR, NIL, NIL);
